@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Acts once on spawn: it plays its sound and pushes every rigidbody within radius.
+/// </summary>
+[System.Serializable]
+public class BoomTank : MonoBehaviour
+{
+    public float radius = 15f;
+
+    public float power = 100f;
+
+    public BoomTank()
+    {
+    }
+
+    public virtual void Start()
+    {
+        // A random pitch from 0.5 to 1.5 varies repeated blasts.
+        audio.pitch = UnityEngine.Random.Range(0.5f, 1.5f);
+        audio.Play();
+        Vector3 vector3 = transform.position;
+        Collider[] colliderArray = Physics.OverlapSphere(vector3, radius);
+        int num = 0;
+        Collider[] colliderArray1 = colliderArray;
+        for (int i = colliderArray1.Length; num < i; num++)
+        {
+            Collider collider = colliderArray1[num];
+            if (!collider)
+            {
+                continue;
+            }
+            if (!collider.rigidbody)
+            {
+                continue;
+            }
+            // An upwards modifier of 3 lifts bodies as well as pushing them outward.
+            collider.rigidbody.AddExplosionForce(power, vector3, radius, 3f);
+        }
+    }
+}
