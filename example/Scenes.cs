@@ -28,7 +28,7 @@ public static class Scenes
 	static void Level ()
 	{
 		Ground();
-		GameObject[] pads = { Pad("Pad1", 0, 12), Pad("Pad2", 12, 12), Pad("Pad3", 12, 0), Pad("PadFinal", 24, 6) };
+		GameObject[] pads = { Pad("Pad1", 0, 12), Pad("Pad2", 12, 12), Pad("Pad3", 12, 0), Pad("PadFinal", 24, 0) };
 		Camera main = Camera("MainCamera", new Vector3(0, 6, -12)).GetComponent<Camera>();
 
 		GameObject lander = Make("Lander", new Vector3(0, 0.7f, 0));
@@ -145,7 +145,7 @@ public static class Scenes
 
 	static GameObject Pad (string name, float x, float z)
 	{
-		GameObject pad = Box(name, new Vector3(x, 0.25f, z), new Vector3(4, 0.5f, 4));
+		GameObject pad = Box(name, new Vector3(x, 0.25f, z), new Vector3(6, 0.5f, 6));
 		pad.tag = "Landing Pad";
 		return pad;
 	}

@@ -227,6 +227,68 @@ public class LanderMain : MonoBehaviour
 
 		thrustPower = 1300;
 	}
+
+	/// <summary>
+	/// Runs the clock and the HUD strings, marks a pad once all four corners stand on it, and takes
+	/// the Pause and Restart buttons.
+	/// </summary>
+	public void Update ()
+	{
+		if (!aWinnerIsYou)
+			gameTimer += Time.deltaTime;
+
+		gameTimerString = hudT + gameTimer.ToString ("#.00");
+		velocityString = hudV + rigidbody.velocity.magnitude.ToString ("#.00");
+
+		if (landedFL && landedFR && landedBL && landedBR && !aWinnerIsYou)
+		{
+			if (whichPad == pad1) {landed1 = true;}
+			if (whichPad == pad2) {landed2 = true;}
+			if (whichPad == pad3) {landed3 = true;}
+			if (whichPad == padFinal && finalUnlocked) {Finish ();}
+			finalUnlocked = landed1 && landed2 && landed3;
+			SetNextPad();
+		}
+
+		if (Input.GetButtonDown ("Pause"))
+		{
+			pauseMenu = !pauseMenu;
+			gamePaused = pauseMenu;
+			Time.timeScale = gamePaused ? newTimeScale : newTimeScale * slowFactor;
+		}
+
+		if (Input.GetButtonDown ("Restart"))
+			StartCoroutine(reloadLevel());
+	}
+
+	/// <summary>
+	/// Stops the clock on the final pad and saves each of time, keys and fuel that beats its best.
+	/// </summary>
+	public void Finish () {
+
+		aWinnerIsYou = true;
+		finishTime = gameTimer;
+		hudFinishTime = hudT + finishTime.ToString ("#.00");
+		finishKeysPressed = numKeysPressed;
+		finishFuel = currentFuel;
+
+		if (finishTime < bestTime)
+		{
+			bestTime = finishTime;
+			bestTimeString = bestTime.ToString ("#.00");
+			PlayerPrefs.SetFloat(currentSave + "-BestTime", bestTime);
+		}
+		if (finishKeysPressed < bestKeysPressed)
+		{
+			bestKeysPressed = finishKeysPressed;
+			PlayerPrefs.SetFloat(currentSave + "-BestKeys", bestKeysPressed);
+		}
+		if (finishFuel < bestFuel)
+		{
+			bestFuel = finishFuel;
+			PlayerPrefs.SetFloat(currentSave + "-BestFuel", bestFuel);
+		}
+	}
 	
 	public void OnGUI () {
 
