@@ -22,6 +22,13 @@ public static class Program
 		Scenes.Register();
 		Engine.Reset();
 		Engine.Load(0);
+		Execute(script, output);
+	}
+
+	// Runs commands on the scene as it stands.
+	public static void Execute (TextReader script, TextWriter output)
+	{
+		Debug.output = output;
 		string line;
 		while (!Application.quit && (line = script.ReadLine()) != null)
 		{
@@ -105,6 +112,14 @@ public static class Program
 		if (type.IsEnum) return Enum.Parse(type, text);
 		if (type == typeof(LayerMask)) return (LayerMask)int.Parse(text);
 		if (type == typeof(GameObject)) return Find(text);
+		if (type == typeof(Vector3)) return new Vector3(Number(text.Split(',')[0]), Number(text.Split(',')[1]), Number(text.Split(',')[2]));
+		if (type.IsArray)
+		{
+			string[] items = text.Split(',');
+			Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+			for (int i = 0; i < items.Length; i++) array.SetValue(Value(type.GetElementType(), items[i]), i);
+			return array;
+		}
 		if (typeof(Component).IsAssignableFrom(type)) return Find(text).GetComponent(type);
 		return Convert.ChangeType(Number(text), type, CultureInfo.InvariantCulture);
 	}

@@ -32,7 +32,8 @@ public static class Scenes
 		Camera main = Camera("MainCamera", new Vector3(0, 6, -12)).GetComponent<Camera>();
 
 		GameObject lander = Make("Lander", new Vector3(0, 0.7f, 0));
-		Rigidbody body = Add<Rigidbody>(lander);
+		Add<Rigidbody>(lander);
+		Add<BoxCollider>(lander).size = new Vector3(2, 0.6f, 2);
 		LanderMain lm = Add<LanderMain>(lander);
 		Placeholders(lm);
 		lm.hudFuelPics = Enumerable.Range(0, 22).Select(i => Texture("hudDir" + i)).ToArray();

@@ -12,7 +12,7 @@ namespace UnityEngine
 		public float mass = 1, drag, angularDrag = 0.05f;
 		public bool useGravity = true;
 		public Vector3 velocity, angularVelocity;
-		internal Vector3 force, torque;
+		internal Vector3 force, torque, kick;
 
 		// A body on an intact joint hands its forces to the connected body at its own position.
 		FixedJoint Joint ()
@@ -59,10 +59,18 @@ namespace UnityEngine
 				return;
 			}
 			velocity = velocity + j / mass;
+			kick = kick + j / mass;
 			angularVelocity = angularVelocity + Vector3.Cross(point - transform.position, j) / mass;
 		}
 
 		internal Rigidbody Owner () { FixedJoint j = Joint(); return j ? j.connectedBody.Owner() : this; }
+
+		// A jointed body is carried through its owner's contact kicks; the joint bears that force.
+		internal void Carry (float dt)
+		{
+			FixedJoint j = Joint();
+			if (j) j.Bear(mass * Owner().kick.magnitude / dt);
+		}
 	}
 
 	public class FixedJoint : Component
@@ -225,6 +233,9 @@ namespace UnityEngine
 					c.Nearest().Impulse(-vp * b.mass / (1 + Vector3.Dot(r, r)), point, dt);
 				}
 			}
+			Rigidbody[] everyBody = Engine.Live().OfType<Rigidbody>().ToArray();
+			foreach (Rigidbody b in everyBody) b.Carry(dt);
+			foreach (Rigidbody b in everyBody) b.kick = Vector3.zero;
 			foreach (Tuple<Collider, Collider> t in now.Where(t => !touching.Contains(t)))
 				Send(t, t.Item1.isTrigger || t.Item2.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter");
 			foreach (Tuple<Collider, Collider> t in touching.Where(t => !now.Contains(t) && !t.Item1.isTrigger && !t.Item2.isTrigger))
