@@ -13,13 +13,13 @@ public static class Program
 {
 	public static void Main (string[] args)
 	{
+		Scenes.Register();
 		Run(args.Length > 0 ? File.OpenText(args[0]) : Console.In, Console.Out);
 	}
 
 	public static void Run (TextReader script, TextWriter output)
 	{
 		Debug.output = output;
-		Scenes.Register();
 		Engine.Reset();
 		Engine.Load(0);
 		Execute(script, output);

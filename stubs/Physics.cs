@@ -226,11 +226,13 @@ namespace UnityEngine
 					Vector3 normal = new Vector3(n[0], n[1], n[2]);
 					b.transform.position = b.transform.position + normal * overlap[axis];
 					Vector3 point = new Vector3(Math.Max(lo.x, slo.x) + overlap[0] / 2, Math.Max(lo.y, slo.y) + overlap[1] / 2, Math.Max(lo.z, slo.z) + overlap[2] / 2);
-					Vector3 r = point - b.transform.position;
-					Vector3 vp = b.velocity + Vector3.Cross(b.angularVelocity, r);
-					if (Vector3.Dot(vp, normal) >= 0) continue;
-					// The point is stopped: an impulse against its velocity, sized by the body's mass.
-					c.Nearest().Impulse(-vp * b.mass / (1 + Vector3.Dot(r, r)), point, dt);
+					Vector3 r = point - b.transform.position, rn = Vector3.Cross(r, normal);
+					float vn = Vector3.Dot(b.velocity + Vector3.Cross(b.angularVelocity, r), normal);
+					if (vn >= 0) continue;
+					// The point is stopped along the normal; friction takes a share of the body's sliding.
+					Vector3 slide = b.velocity - normal * Vector3.Dot(b.velocity, normal);
+					c.Nearest().Impulse(normal * (-vn * b.mass / (1 + Vector3.Dot(rn, rn))), point, dt);
+					c.Nearest().Impulse(slide * (-0.25f * b.mass), b.transform.position, dt);
 				}
 			}
 			Rigidbody[] everyBody = Engine.Live().OfType<Rigidbody>().ToArray();
