@@ -52,7 +52,7 @@ namespace UnityEngine
 
 		public Component AddComponent (string className)
 		{
-			Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(x => x != null && x.IsSubclassOf(typeof(Component)));
+			Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className) ?? a.GetType("UnityEngine." + className)).FirstOrDefault(x => x != null && x.IsSubclassOf(typeof(Component)));
 			return t == null ? null : AddComponent(t);
 		}
 
