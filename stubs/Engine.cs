@@ -211,6 +211,7 @@ namespace UnityEngine
 			Application.evals.Clear();
 			Time.time = 0;
 			Time.timeScale = 1;
+			Random.seed = 1;
 			frame = 0;
 			Input.Clear();
 		}
