@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -37,10 +36,8 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 		public readonly Transform transform;
-		internal bool live = true;
 		internal List<Component> components = new List<Component>();
 
-		public GameObject () : this("New Game Object") {}
 		public GameObject (string name)
 		{
 			this.name = name;
@@ -190,7 +187,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
-		public static int frame;
+		internal static int frame;
 		internal static bool inFrame;
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static HashSet<GameObject> kept = new HashSet<GameObject>();
@@ -232,11 +229,7 @@ namespace UnityEngine
 		// A prefab: an object out of the scene, woken and run only as a clone.
 		public static GameObject Prefab (GameObject go)
 		{
-			foreach (Transform t in go.GetComponentsInChildren(typeof(Transform)))
-			{
-				t.gameObject.live = false;
-				objects.Remove(t.gameObject);
-			}
+			foreach (Transform t in go.GetComponentsInChildren(typeof(Transform))) objects.Remove(t.gameObject);
 			return go;
 		}
 

@@ -11,7 +11,8 @@ namespace UnityEngine
 	{
 		public float mass = 1, drag, angularDrag = 0.05f;
 		public bool useGravity = true;
-		public Vector3 velocity, angularVelocity;
+		public Vector3 velocity;
+		internal Vector3 angularVelocity;
 		internal Vector3 force, torque, kick;
 
 		// A body on an intact joint hands its forces to the connected body at its own position.
