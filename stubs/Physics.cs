@@ -105,14 +105,15 @@ namespace UnityEngine
 				if (t.GetComponent<Rigidbody>()) return t.GetComponent<Rigidbody>();
 			return null;
 		}
-		internal Rigidbody Body () { return Nearest() ? Nearest().Owner() : null; }
+		internal Rigidbody Body () { Rigidbody n = Nearest(); return n ? n.Owner() : null; }
 
 		// Distance along a ray to this box, or -1 when missed or when the ray starts inside.
 		internal float Cast (Vector3 origin, Vector3 dir)
 		{
 			float near = 0, far = Mathf.Infinity;
 			float[] o = { origin.x, origin.y, origin.z }, d = { dir.x, dir.y, dir.z };
-			float[] lo = { Min.x, Min.y, Min.z }, hi = { Max.x, Max.y, Max.z };
+			Vector3 min = Min, max = Max;
+			float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
 			bool inside = true;
 			for (int i = 0; i < 3; i++)
 			{
@@ -191,7 +192,8 @@ namespace UnityEngine
 		// OnCollisionEnter/OnCollisionExit, or OnTriggerEnter where either is a trigger.
 		internal static void Step (float dt)
 		{
-			Rigidbody[] bodies = Engine.Live().OfType<Rigidbody>().Where(b => b.Owner() == b)
+			Rigidbody[] everyBody = Engine.Live().OfType<Rigidbody>().ToArray();
+			Rigidbody[] bodies = everyBody.Where(b => b.Owner() == b)
 				.OrderBy(b => Depth(b.transform)).ToArray();
 			Vector3[] p0 = bodies.Select(b => b.transform.position).ToArray();
 			Quaternion[] r0 = bodies.Select(b => b.transform.rotation).ToArray();
@@ -236,7 +238,6 @@ namespace UnityEngine
 					c.Nearest().Impulse(slide * (-0.25f * b.mass), b.transform.position, dt);
 				}
 			}
-			Rigidbody[] everyBody = Engine.Live().OfType<Rigidbody>().ToArray();
 			foreach (Rigidbody b in everyBody) b.Carry(dt);
 			foreach (Rigidbody b in everyBody) b.kick = Vector3.zero;
 			foreach (Tuple<Collider, Collider> t in now.Where(t => !touching.Contains(t)))
