@@ -17,6 +17,14 @@ public class JetpackTests
 	}
 
 	[Fact]
+	public void ThrustForThreeSecondsKeepsTheSpacemanLevel ()
+	{
+		Play.Run("load 1\nhold Thrust\nframes 180");
+		Vector3 e = Play.Get<Transform>("Spaceman").eulerAngles;
+		Assert.True(Mathf.Abs(Mathf.DeltaAngle(0, e.x)) < 10 && Mathf.Abs(Mathf.DeltaAngle(0, e.z)) < 10, e.ToString());
+	}
+
+	[Fact]
 	public void StabiliserJetOnTheLowSideLastsLongerWithMoreTilt ()
 	{
 		string o = Play.Run("load 1\nset Spaceman Transform position 0,20,0\nset Spaceman Transform eulerAngles 10,0,0\nframes 1\n" +
