@@ -75,7 +75,7 @@ public static class Scenes
 		Add<BoxCollider>(man).size = new Vector3(1, 2, 1);
 		ThrusterController jetpack = Add<ThrusterController>(man);
 		jetpack.thrustPower = 200; jetpack.thrustStable = 50; jetpack.thrustTurn = 20; jetpack.thrustForward = 100;
-		foreach (FieldInfo f in typeof(ThrusterController).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(f => f.FieldType == typeof(GameObject)))
+		foreach (FieldInfo f in typeof(ThrusterController).GetFields().Where(f => f.FieldType == typeof(GameObject)))
 		{
 			string corner = f.Name.Substring(f.Name.Length - 2);
 			Vector3 at = new Vector3(corner.EndsWith("L") ? -0.5f : 0.5f, 0, corner.StartsWith("B") ? -0.5f : 0.5f);

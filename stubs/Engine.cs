@@ -84,7 +84,7 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		public GameObject gameObject;
+		public GameObject gameObject { get; internal set; }
 		internal bool awoken, started;
 		public bool enabled { get; set; } = true;
 
