@@ -76,6 +76,8 @@ public class BackLeftThruster : MonoBehaviour
 			audioPlaying = false;
 		}
 
+		if (Input.GetButtonUp("Thrust BL") ) LanderMain.numKeysPressed += 1;
+
 	}
 
 	/// <summary>

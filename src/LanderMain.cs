@@ -388,9 +388,9 @@ public class LanderMain : MonoBehaviour
 		if (gameTimer-lastMessageTime <= randomMessageDelay) {
 			return;
 		} else {
-			// Random.Range on ints excludes the top value, so with the rounding the last tip in
-			// messageTips is never chosen; an empty array throws here.
-			currentMessage = messageTips[Mathf.RoundToInt(Random.Range(0,numMessageTips-1))];
+			// Random.Range on ints excludes the top value, so any tip in messageTips can be chosen;
+			// an empty array throws here.
+			currentMessage = messageTips[Mathf.RoundToInt(Random.Range(0,numMessageTips))];
 			lastMessageTime = gameTimer;
 		}
 

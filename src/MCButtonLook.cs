@@ -80,11 +80,11 @@ public class MCButtonLook : MonoBehaviour
 
         if (Input.GetButtonDown(inputButton))
         {
-            if (returnToOnClick && !toggled)
+            if (!toggled)
             {
                 // The working angles and the return angles are both seeded from the current
                 // rotation. Mouse deltas then build on where the camera already is, and a later
-                // return comes back to this point.
+                // return (with returnToOnClick) comes back to this point.
                 hRotation = mc.rotationObject.transform.localEulerAngles.y;
                 vRotation = mc.rotationObject.transform.localEulerAngles.x;
                 hReturn = mc.rotationObject.transform.localEulerAngles.y;

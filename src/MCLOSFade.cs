@@ -17,12 +17,14 @@ public class MCLOSFade : MonoBehaviour {
 	
 	private RaycastHit[] fadeHits = new RaycastHit[0];
 	private List<Collider> fadeHitCollider = new List<Collider>();
+	private List<Renderer> fadeHitRenderer = new List<Renderer>();
 	private List<Shader> fadeHitShader = new List<Shader>();
 	private List<float> fadeHitShaderAlpha = new List<float>();
 	
 	public void Awake() {
 		camController = GetComponent("MasterCamera") as MasterCamera;
 		fadeHitCollider = new List<Collider>();
+		fadeHitRenderer = new List<Renderer>();
 		fadeHitShader = new List<Shader>();
 		fadeHitShaderAlpha = new List<float>();
 	}
@@ -36,7 +38,7 @@ public class MCLOSFade : MonoBehaviour {
 		                              rayDirectional, rayDirectional.magnitude, fadeLayer);
 		
 		// Every renderer faded last frame is first restored to its saved shader and alpha, walking
-		// backward. The three lists run in parallel by index, so they must stay the same length
+		// backward. The four lists run in parallel by index, so they must stay the same length
 		// and be trimmed together from the end.
 		if(fadeHitCollider.Count > 0){
 			for(int i = fadeHitCollider.Count; i > 0; i--){
@@ -48,11 +50,11 @@ public class MCLOSFade : MonoBehaviour {
 				
 				// A collider without its own renderer falls back to the renderers on its children.
 				// The same fallback is used when fading, which keeps the restore order matching
-				// the fade order.
-				if(((Renderer)hit.renderer))
+				// the fade order. A collider destroyed since then has nothing left to restore.
+				if(hit && ((Renderer)hit.renderer))
 					rendList.Add(hit.renderer);
 				
-				if(rendList.Count == 0) {
+				if(hit && rendList.Count == 0) {
 					Component[] rends = hit.gameObject.GetComponentsInChildren(typeof(Renderer));
 					for(int c=0; c < rends.Length; c++){
 						rendList.Add((Renderer)rends[c]);
@@ -60,7 +62,7 @@ public class MCLOSFade : MonoBehaviour {
 				}
 
 				for(int k = 0; k < rendList.Count; k++){
-					if(rendList[k]){
+					if(rendList[k] == fadeHitRenderer[j]){
 						rendList[k].material.shader = fadeHitShader[j];
 						if(rendList[k].material.HasProperty("_Color")){
 							rendList[k].material.color = new Color(rendList[k].material.color.r, rendList[k].material.color.g, rendList[k].material.color.b, fadeHitShaderAlpha[j]);
@@ -69,6 +71,7 @@ public class MCLOSFade : MonoBehaviour {
 				}
 				
 				fadeHitShader.RemoveAt(fadeHitShader.Count-1);
+				fadeHitRenderer.RemoveAt(fadeHitRenderer.Count-1);
 				fadeHitShaderAlpha.RemoveAt(fadeHitShaderAlpha.Count-1);
 				fadeHitCollider.RemoveAt(fadeHitCollider.Count-1);
 			}
@@ -98,9 +101,10 @@ public class MCLOSFade : MonoBehaviour {
 						continue;
 					}
 
-				// The collider is added once per faded renderer, not once per hit. This keeps it
-				// index-aligned with the saved shader and alpha entries.
+				// The collider is added once per faded renderer, not once per hit, beside that renderer.
+				// This keeps both index-aligned with the saved shader and alpha entries.
 				fadeHitCollider.Add(hit.collider);
+				fadeHitRenderer.Add(rendList[k]);
 		
 				if(rendList[k]){
 					fadeHitShader.Add(rendList[k].material.shader);

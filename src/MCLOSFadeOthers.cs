@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// While this renderer is visible, fades every fadeLayer collider between the camera and this
-/// object, and first restores whatever was faded the frame before.
+/// object, and first restores whatever was faded the frame before, also once it is out of view.
 /// </summary>
 [System.Serializable]
 public class MCLOSFadeOthers : MonoBehaviour
@@ -16,10 +16,11 @@ public class MCLOSFadeOthers : MonoBehaviour
     private MasterCamera camController;
     private RaycastHit[] fadeHits;
     /// <summary>
-    /// These three lists run in parallel: index i holds a collider, its renderer's original shader
-    /// and its original alpha.
+    /// These lists run in parallel: index i holds a collider, one of its renderers, that renderer's
+    /// original shader and its original alpha.
     /// </summary>
     private List<Collider> fadeHitCollider;
+    private List<Renderer> fadeHitRenderer;
     private List<Shader> fadeHitShader;
     private List<float> fadeHitShaderAlpha;
 
@@ -28,21 +29,22 @@ public class MCLOSFadeOthers : MonoBehaviour
         // Needs a scene object named MasterCameraRig that carries a MasterCamera component.
         camController = GameObject.Find("MasterCameraRig").GetComponent("MasterCamera") as MasterCamera;
         fadeHitCollider = new List<Collider>();
+        fadeHitRenderer = new List<Renderer>();
         fadeHitShader = new List<Shader>();
         fadeHitShaderAlpha = new List<float>();
     }
 
     public virtual void Update()
     {
-        //Is this gameobject visible from the camera?
-        if (renderer.isVisible)
+        //Is this gameobject visible from the camera, or is anything still faded?
+        if (renderer.isVisible || fadeHitCollider.Count > 0)
         {
             //Do linecast of all objects between camera and gameobject
             Vector3 camDir = transform.position - camController.cam.transform.position;
             Debug.DrawRay(camController.cam.transform.position, camDir, Color.blue);
             // Capping the cast at camDir.magnitude keeps hits to objects between the camera and
             // this one.
-            fadeHits = Physics.RaycastAll(camController.cam.transform.position, camDir, camDir.magnitude, fadeLayer.value);
+            fadeHits = renderer.isVisible ? Physics.RaycastAll(camController.cam.transform.position, camDir, camDir.magnitude, fadeLayer.value) : new RaycastHit[0];
 
             //Reset current objects, which are out of sight
             if (fadeHitCollider.Count > 0)
@@ -55,12 +57,12 @@ public class MCLOSFadeOthers : MonoBehaviour
                     Collider currHitCollider = fadeHitCollider[i] as Collider;
                     List<Renderer> currHitRenderer = new List<Renderer>();
 
-                    //Fade an object with one renderer component 
-                    if (currHitCollider.renderer)
+                    //Fade an object with one renderer component (none left if the collider was destroyed)
+                    if (currHitCollider && currHitCollider.renderer)
                         currHitRenderer.Add(currHitCollider.renderer);
 
                     //Fade object with multiple renderer components
-                    if (currHitRenderer.Count == 0)
+                    if (currHitCollider && currHitRenderer.Count == 0)
                     {
                         // A collider with no renderer of its own is handled through every renderer
                         // beneath it.
@@ -71,7 +73,7 @@ public class MCLOSFadeOthers : MonoBehaviour
 
                     for (int p = 0; p < currHitRenderer.Count; p++)
                     {
-                        if (currHitRenderer[p])
+                        if (currHitRenderer[p] == fadeHitRenderer[i])
                         {
                             currHitRenderer[p].material.shader = fadeHitShader[i];
                             if (currHitRenderer[p].material.HasProperty("_Color"))
@@ -85,6 +87,7 @@ public class MCLOSFadeOthers : MonoBehaviour
                     }
 
                     fadeHitShader.RemoveAt(fadeHitShader.Count - 1);
+                    fadeHitRenderer.RemoveAt(fadeHitRenderer.Count - 1);
                     fadeHitShaderAlpha.RemoveAt(fadeHitShaderAlpha.Count - 1);
                     fadeHitCollider.RemoveAt(fadeHitCollider.Count - 1);
                 }
@@ -121,6 +124,7 @@ public class MCLOSFadeOthers : MonoBehaviour
                             continue;
 
                     fadeHitCollider.Add(hit.collider);
+                    fadeHitRenderer.Add(hitRenderer[k]);
 
                     if (hitRenderer[k])
                     {

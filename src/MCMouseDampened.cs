@@ -31,13 +31,12 @@ public class MCMouseDampened : MonoBehaviour {
 	
 	public void Update()
 	{
-		// The target angles accumulate without bound. SmoothDampAngle then eases the applied angle
-		// toward them, with damp as the rough time to catch up.
+		// The target angles accumulate within the limits. SmoothDampAngle then eases the applied
+		// angle toward them, with damp as the rough time to catch up.
 		dampHRotation += Input.GetAxis("Mouse X") * hSpeed;
+		dampHRotation = mc.AngleClamp(dampHRotation, mc.horizontal.minimumAngle, mc.horizontal.maximumAngle);
 		dampH = Mathf.SmoothDampAngle(dampH, dampHRotation, ref hVelocity, damp, Mathf.Infinity, Time.deltaTime);
 		
-		// The clamp applies to the smoothed angle, not the accumulated target, so the target can
-		// keep growing past the limit.
 		dampH = mc.AngleClamp(dampH, mc.horizontal.minimumAngle, mc.horizontal.maximumAngle);
 		
 		float h = dampH;
@@ -48,6 +47,7 @@ public class MCMouseDampened : MonoBehaviour {
 		
 		
 		dampVRotation -= Input.GetAxis("Mouse Y") * vSpeed;
+		dampVRotation = mc.AngleClamp(dampVRotation, mc.vertical.minimumAngle, mc.vertical.maximumAngle);
 		dampV = Mathf.SmoothDampAngle(dampV, dampVRotation, ref vVelocity, damp, Mathf.Infinity, Time.deltaTime);
 		
 		dampV = mc.AngleClamp(dampV, mc.vertical.minimumAngle, mc.vertical.maximumAngle);

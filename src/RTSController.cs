@@ -120,9 +120,9 @@ public class RTSController : MonoBehaviour
         }
         if (followTerrain)
         {
-            // With no terrain within 10 units below, the rig rises 5 units per frame until a hit
-            // is found. Otherwise it sits controllerHeight above the hit.
-            if (!Physics.Raycast(transform.position, Vector3.down, out raycastHit, 10f, terrainLayer))
+            // With no terrain below (as when it is under the terrain), the rig rises 5 units per
+            // frame until a hit is found. Otherwise it sits controllerHeight above the hit.
+            if (!Physics.Raycast(transform.position, Vector3.down, out raycastHit, Mathf.Infinity, terrainLayer))
             {
                 float single1 = transform.position.y + 5f;
                 Vector3 vector32 = transform.position;

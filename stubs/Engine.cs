@@ -84,7 +84,13 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		public GameObject gameObject { get; internal set; }
+		internal GameObject owner;
+		// As in the engine, a destroyed component can't be used any more.
+		public GameObject gameObject
+		{
+			get { if (destroyed) throw new NullReferenceException("The " + GetType().Name + " has been destroyed"); return owner; }
+			internal set { owner = value; }
+		}
 		internal bool awoken, started;
 		public bool enabled { get; set; } = true;
 
@@ -309,7 +315,7 @@ namespace UnityEngine
 			if (go == null)
 			{
 				Component c = (Component)obj;
-				c.gameObject.components.Remove(c);
+				c.owner.components.Remove(c);
 				return;
 			}
 			foreach (Transform t in go.transform.children.ToArray()) Kill(t.gameObject);

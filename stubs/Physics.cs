@@ -84,7 +84,7 @@ namespace UnityEngine
 		{
 			if (f <= breakForce) return false;
 			Engine.Kill(this);
-			gameObject.SendMessage("OnJointBreak", breakForce);
+			owner.SendMessage("OnJointBreak", breakForce);
 			return true;
 		}
 	}
@@ -242,7 +242,7 @@ namespace UnityEngine
 			foreach (Rigidbody b in everyBody) b.kick = Vector3.zero;
 			foreach (Tuple<Collider, Collider> t in now.Where(t => !touching.Contains(t)))
 				Send(t, t.Item1.isTrigger || t.Item2.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter");
-			foreach (Tuple<Collider, Collider> t in touching.Where(t => !now.Contains(t) && !t.Item1.isTrigger && !t.Item2.isTrigger))
+			foreach (Tuple<Collider, Collider> t in touching.Where(t => !now.Contains(t) && t.Item1 && t.Item2 && !t.Item1.isTrigger && !t.Item2.isTrigger))
 				Send(t, "OnCollisionExit");
 			touching = now;
 		}

@@ -90,6 +90,9 @@ public class CameraRigTests
 		Assert.InRange(Angles().y, 149, 151);
 		Play.More("release Fire1\naxis Mouse X 0\nframes 60");
 		Assert.True(Angles().y < 1 || Angles().y > 359);
+		// Without the return, a drag still starts from where the camera is.
+		Play.More("set MasterCameraRig MCButtonLook returnToOnClick false\nset MC.RotationObject Transform localEulerAngles 20,90,0\nhold Fire1\nframes 1");
+		Assert.Equal("(20.00, 90.00, 0.00)", Angles().ToString());
 	}
 
 	[Fact]
@@ -102,17 +105,23 @@ public class CameraRigTests
 		Assert.True(Screen.lockCursor);
 	}
 
-	[Fact]
-	public void LineOfSightFadeFadesWhatBlocksThePivotAndRestoresIt ()
+	// Each clears its fades one way: MCLOSFade when nothing is on its layer, MCLOSFadeOthers also when its object is out of view.
+	[Theory]
+	[InlineData("MasterCameraRig", "MCLOSFade", "MasterCameraRig MCLOSFade fadeLayer", "0", "256")]
+	[InlineData("Spaceman", "MCLOSFadeOthers", "Spaceman MeshRenderer enabled", "false", "true")]
+	public void LineOfSightFadeFadesWhatBlocksThePivotAndRestoresIt (string on, string script, string clear, string off, string back)
 	{
-		string o = Play.Run("load 1\nadd MasterCameraRig MCLOSFade\nset MasterCameraRig MCLOSFade fadeLayer 256\nframes 2\n" +
-			"get Wall MeshRenderer material.color.a\nget CrateMesh MeshRenderer material.shader.name\nset MasterCameraRig MCLOSFade fadeLayer 0\nframes 1\n" +
-			"get Wall MeshRenderer material.color.a\nget CrateMesh MeshRenderer material.shader.name");
+		string o = Play.Run("load 1\nadd Spaceman MeshRenderer\nset Player2 Transform parent Crate\nadd Player2 MeshRenderer\n" +
+			"set Player2 MeshRenderer material.shader.name Specular\nadd " + on + " " + script + "\nset " + on + " " + script + " fadeLayer 256\nframes 2\n" +
+			"get Wall MeshRenderer material.color.a\nget CrateMesh MeshRenderer material.shader.name\nset " + clear + " " + off + "\nframes 1\n" +
+			"get Wall MeshRenderer material.color.a\nget CrateMesh MeshRenderer material.shader.name\nget Player2 MeshRenderer material.shader.name");
 		Assert.Contains("a = 0.2\nCrateMesh MeshRenderer material.shader.name = Transparent/Diffuse\nWall MeshRenderer material.color.a = 1\n" +
-			"CrateMesh MeshRenderer material.shader.name = Diffuse", o.Replace("\r", ""));
-		o = Play.Run("load 1\nadd Spaceman MeshRenderer\nadd Spaceman MCLOSFadeOthers\nset Spaceman MCLOSFadeOthers fadeLayer 256\nframes 2\n" +
-			"get Wall MeshRenderer material.color.a");
-		Assert.Contains("Wall MeshRenderer material.color.a = 0.2", o);
+			"CrateMesh MeshRenderer material.shader.name = Diffuse\nPlayer2 MeshRenderer material.shader.name = Specular", o.Replace("\r", ""));
+		// A faded blocker that is destroyed is let go, and the others are still restored.
+		Play.More("set " + clear + " " + back + "\nframes 1");
+		Object.Destroy(GameObject.Find("Crate"));
+		o = Play.More("frames 2\nset " + clear + " " + off + "\nframes 1\nget Wall MeshRenderer material.color.a");
+		Assert.Equal("Wall MeshRenderer material.color.a = 1", o.Trim());
 	}
 
 	[Fact]
@@ -120,8 +129,11 @@ public class CameraRigTests
 	{
 		Play.Run("load 1\nadd MasterCameraRig MCMouseDampened\naxis Mouse X 1\naxis Mouse Y -1\nframes 10");
 		Assert.InRange(Angles().y, 1, 40);
-		Play.More("frames 30");
+		Play.More("frames 140");
 		Assert.InRange(Angles().x, 59.9f, 60.1f);
+		// Pushing on past the limit is not stored: the camera stays there and comes back as soon as the mouse does.
+		Play.More("axis Mouse Y 1\nframes 30");
+		Assert.InRange(Angles().x, 10, 30);
 		Assert.Equal(CameraRotation.None, Play.Get<MasterCamera>("MasterCameraRig").cameraRotationMode);
 	}
 
@@ -187,5 +199,7 @@ public class CameraRigTests
 		Assert.Contains("Box (0,0,30,768) slow move left", o);
 		Play.Run("load 1\nadd Player2 RTSController\nmouse 500 400\nframes 2");
 		Assert.Equal("(4.00, 11.00, -2.50)", Play.Get<Transform>("Player2").position.ToString());
+		Play.More("set Player2 RTSController terrainLayer 1\nframes 1");
+		Assert.Equal("(4.00, 1.00, -2.50)", Play.Get<Transform>("Player2").position.ToString());
 	}
 }

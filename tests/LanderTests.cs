@@ -47,12 +47,13 @@ public class LanderTests
 	{
 		string o = Play.Run("set theOracle theOracle prefsAutoPilot false\nload 2\nframes 1\nhold Thrust FR\nframes 30\nget FR ParticleEmitter emit\n" +
 			"get FR AudioSource isPlaying\nget BL ParticleEmitter emit\nget Lander LanderMain currentFuel\nrelease Thrust FR\nframes 1\n" +
-			"get Lander LanderMain numKeysPressed\nhold Auto All\nframes 1\nget BL ParticleEmitter emit");
+			"get Lander LanderMain numKeysPressed\nhold Thrust BL\nrelease Thrust BL\nframes 1\nget Lander LanderMain numKeysPressed\nhold Auto All\nframes 1\nget BL ParticleEmitter emit");
 		Assert.Contains("FR ParticleEmitter emit = true", o);
 		Assert.Contains("FR AudioSource isPlaying = true", o);
 		Assert.Contains("BL ParticleEmitter emit = false", o);
 		Assert.Contains("currentFuel = 0.05", o);
 		Assert.Contains("numKeysPressed = 1", o);
+		Assert.Contains("numKeysPressed = 2", o);
 		Assert.Contains("BL ParticleEmitter emit = true", o);
 		Assert.True(Play.Get<Transform>("FR").position.y > Play.Get<Transform>("BL").position.y);
 	}
