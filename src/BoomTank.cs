@@ -20,13 +20,11 @@ public class BoomTank : MonoBehaviour
         // A random pitch from 0.5 to 1.5 varies repeated blasts.
         audio.pitch = UnityEngine.Random.Range(0.5f, 1.5f);
         audio.Play();
-        Vector3 vector3 = transform.position;
-        Collider[] colliderArray = Physics.OverlapSphere(vector3, radius);
-        int num = 0;
-        Collider[] colliderArray1 = colliderArray;
-        for (int i = colliderArray1.Length; num < i; num++)
+        Vector3 explosionPosition = transform.position;
+        Collider[] colliders = Physics.OverlapSphere(explosionPosition, radius);
+        for (int i = 0; i < colliders.Length; i++)
         {
-            Collider collider = colliderArray1[num];
+            Collider collider = colliders[i];
             if (!collider)
             {
                 continue;
@@ -36,7 +34,7 @@ public class BoomTank : MonoBehaviour
                 continue;
             }
             // An upwards modifier of 3 lifts bodies as well as pushing them outward.
-            collider.rigidbody.AddExplosionForce(power, vector3, radius, 3f);
+            collider.rigidbody.AddExplosionForce(power, explosionPosition, radius, 3f);
         }
     }
 }

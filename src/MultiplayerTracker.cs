@@ -56,18 +56,16 @@ public class MultiplayerTracker : MonoBehaviour
         camDistance += camBufferDistance;
         // The sum is never cleared, so the old position counts as one more sample: two targets
         // give (old + a + b) / 3.
-        targetPosBuffer /= (float) (targets.Length + 1);
+        targetPosBuffer /= targets.Length + 1;
         gameObject.transform.position = targetPosBuffer;
         transform.LookAt(targets[0].transform);
         mc.preferredDistance = camDistance;
-        float num = transform.eulerAngles.y;
-        Vector3 vector3 = mc.transform.eulerAngles;
-        vector3.y = num;
-        mc.transform.eulerAngles = vector3;
+        Vector3 rigAngles = mc.transform.eulerAngles;
+        rigAngles.y = transform.eulerAngles.y;
+        mc.transform.eulerAngles = rigAngles;
+        Vector3 rotationAngles = mc.rotationObject.transform.localEulerAngles;
         // 45 degrees per target, so two targets give 90 plus camAngleAdjustment.
-        float single1 = (float) (45 * targets.Length) + camAngleAdjustment;
-        Vector3 vector32 = mc.rotationObject.transform.localEulerAngles;
-        vector32.y = single1;
-        mc.rotationObject.transform.localEulerAngles = vector32;
+        rotationAngles.y = 45 * targets.Length + camAngleAdjustment;
+        mc.rotationObject.transform.localEulerAngles = rotationAngles;
     }
 }

@@ -47,18 +47,18 @@ public class RTSController : MonoBehaviour
     public virtual void Awake()
     {
         // Bands are built once from the screen size at Awake and do not follow a later resize.
-        slowrectLeft = new Rect(0f, 0f, (float) slowControllerBorder, (float) Screen.height);
-        slowrectRight = new Rect((float) (Screen.width - slowControllerBorder), 0f, (float) slowControllerBorder, (float) Screen.height);
+        slowrectLeft = new Rect(0f, 0f, slowControllerBorder, Screen.height);
+        slowrectRight = new Rect(Screen.width - slowControllerBorder, 0f, slowControllerBorder, Screen.height);
         // Input.mousePosition counts y from the bottom, so this "top" band catches the bottom edge
         // and moves backward, while GUI.Box draws it at the top.
-        slowrectTop = new Rect(0f, 0f, (float) Screen.width, (float) slowControllerBorder);
-        slowrectBottom = new Rect(0f, (float) (Screen.height - slowControllerBorder), (float) Screen.width, (float) slowControllerBorder);
+        slowrectTop = new Rect(0f, 0f, Screen.width, slowControllerBorder);
+        slowrectBottom = new Rect(0f, Screen.height - slowControllerBorder, Screen.width, slowControllerBorder);
         // Fast bands lie inside the slow ones, so near the edge both apply: 5 + 15 = 20 units per
         // second by default.
-        fastrectLeft = new Rect(0f, 0f, (float) fastControllerBorder, (float) Screen.height);
-        fastrectRight = new Rect((float) (Screen.width - fastControllerBorder), 0f, (float) fastControllerBorder, (float) Screen.height);
-        fastrectTop = new Rect(0f, 0f, (float) Screen.width, (float) fastControllerBorder);
-        fastrectBottom = new Rect(0f, (float) (Screen.height - fastControllerBorder), (float) Screen.width, (float) fastControllerBorder);
+        fastrectLeft = new Rect(0f, 0f, fastControllerBorder, Screen.height);
+        fastrectRight = new Rect(Screen.width - fastControllerBorder, 0f, fastControllerBorder, Screen.height);
+        fastrectTop = new Rect(0f, 0f, Screen.width, fastControllerBorder);
+        fastrectBottom = new Rect(0f, Screen.height - fastControllerBorder, Screen.width, fastControllerBorder);
         camObject = Camera.main.transform;
     }
 
@@ -81,10 +81,9 @@ public class RTSController : MonoBehaviour
     {
         RaycastHit raycastHit;
         // Copying the camera's yaw makes the local Translate calls follow the camera's heading.
-        float num = camObject.transform.eulerAngles.y;
-        Vector3 vector3 = transform.eulerAngles;
-        vector3.y = num;
-        transform.eulerAngles = vector3;
+        Vector3 angles = transform.eulerAngles;
+        angles.y = camObject.transform.eulerAngles.y;
+        transform.eulerAngles = angles;
         // A boundary collider within 1 unit in the move direction blocks that move.
         if (slowrectLeft.Contains(Input.mousePosition) && !Physics.Raycast(transform.position, -transform.right, 1f, movementBoundaryLayer))
         {
@@ -124,17 +123,15 @@ public class RTSController : MonoBehaviour
             // frame until a hit is found. Otherwise it sits controllerHeight above the hit.
             if (!Physics.Raycast(transform.position, Vector3.down, out raycastHit, Mathf.Infinity, terrainLayer))
             {
-                float single1 = transform.position.y + 5f;
-                Vector3 vector32 = transform.position;
-                vector32.y = single1;
-                transform.position = vector32;
+                Vector3 position = transform.position;
+                position.y += 5f;
+                transform.position = position;
             }
             else
             {
-                float single3 = raycastHit.point.y + controllerHeight;
-                Vector3 vector34 = transform.position;
-                vector34.y = single3;
-                transform.position = vector34;
+                Vector3 position = transform.position;
+                position.y = raycastHit.point.y + controllerHeight;
+                transform.position = position;
             }
         }
     }

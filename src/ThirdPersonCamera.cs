@@ -35,8 +35,7 @@ public class ThirdPersonCamera : MonoBehaviour
     {
         smooth = 0.3f;
         cameraMode = 1;
-        float single = 5f;
-        cameraDistance = (int) single;
+        cameraDistance = 5;
     }
 
     public virtual void Start()
@@ -44,38 +43,36 @@ public class ThirdPersonCamera : MonoBehaviour
         // Levels 0 and 1 remove terrain detail objects and need an active terrain. Levels 0 to 2
         // turn GlobalFog off through a late-bound property, because the component is found by
         // name.
-        int num = QualitySettings.GetQualityLevel();
-        if (num == 0)
+        int qualityLevel = QualitySettings.GetQualityLevel();
+        if (qualityLevel == 0)
         {
             Terrain.activeTerrain.detailObjectDensity = 0f;
             camMain.renderingPath = RenderingPath.VertexLit;
             if (GetComponent("GlobalFog"))
             {
-                RuntimeServices.SetProperty(GetComponent("GlobalFog") as object, "enabled", false);
+                RuntimeServices.SetProperty(GetComponent("GlobalFog"), "enabled", false);
             }
         }
-        if (num == 1)
+        if (qualityLevel == 1)
         {
             Terrain.activeTerrain.detailObjectDensity = 0f;
             camMain.renderingPath = RenderingPath.Forward;
             if (GetComponent("GlobalFog"))
             {
-                RuntimeServices.SetProperty(GetComponent("GlobalFog") as object, "enabled", false);
+                RuntimeServices.SetProperty(GetComponent("GlobalFog"), "enabled", false);
             }
         }
-        if (num == 2)
+        if (qualityLevel == 2)
         {
             if (GetComponent("GlobalFog"))
             {
-                RuntimeServices.SetProperty(GetComponent("GlobalFog") as object, "enabled", false);
+                RuntimeServices.SetProperty(GetComponent("GlobalFog"), "enabled", false);
             }
         }
     }
 
     public virtual void Update()
     {
-        float single = 5f;
-        float single1 = 4f;
         if (Input.GetButtonUp("Camera"))
         {
             // If the secondary camera was showing, the press only returns to the main camera and
@@ -98,23 +95,23 @@ public class ThirdPersonCamera : MonoBehaviour
             {
                 cameraTargetOffset = new Vector3(0f, 2f, 0f);
                 cameraOffset = new Vector3(0f, 3.5f, 0f);
-                cameraDistance = (int) single;
+                cameraDistance = 5;
             }
             if (cameraMode == 2)
             {
                 cameraTargetOffset = new Vector3(0f, 3.5f, 0f);
                 cameraOffset = new Vector3(0f, 8f, 0f);
-                cameraDistance = (int) single1;
+                cameraDistance = 4;
             }
         }
         yAngle = Mathf.SmoothDampAngle(transform.eulerAngles.y, target.eulerAngles.y, ref yVelocity, smooth);
-        Vector3 vector3 = target.position;
-        // The look point is taken before vector3 is moved behind the target.
-        Vector3 vector31 = vector3 + cameraTargetOffset;
+        Vector3 position = target.position;
+        // The look point is taken before position is moved behind the target.
+        Vector3 lookPoint = position + cameraTargetOffset;
         // At distance 5 and yaw 0, this puts the camera 5 units toward -z from the target, then
         // cameraOffset raises it.
-        vector3 = vector3 + Quaternion.Euler(0f, yAngle, 0f) * new Vector3(0f, 0f, (float) (-cameraDistance));
-        transform.position = vector3 + cameraOffset;
-        transform.LookAt(vector31);
+        position = position + Quaternion.Euler(0f, yAngle, 0f) * new Vector3(0f, 0f, -cameraDistance);
+        transform.position = position + cameraOffset;
+        transform.LookAt(lookPoint);
     }
 }
