@@ -44,14 +44,14 @@ public class MCLOSFade : MonoBehaviour {
 			for(int i = fadeHitCollider.Count; i > 0; i--){
 				int j = i-1;
 				
-				Collider hit = fadeHitCollider[j] as Collider;
+				Collider hit = fadeHitCollider[j];
 				
 				List <Renderer> rendList = new List<Renderer>();
 				
 				// A collider without its own renderer falls back to the renderers on its children.
 				// The same fallback is used when fading, which keeps the restore order matching
 				// the fade order. A collider destroyed since then has nothing left to restore.
-				if(hit && ((Renderer)hit.renderer))
+				if(hit && hit.renderer)
 					rendList.Add(hit.renderer);
 				
 				if(hit && rendList.Count == 0) {
@@ -83,7 +83,7 @@ public class MCLOSFade : MonoBehaviour {
 			
 			List <Renderer> rendList = new List<Renderer>();
 			
-			if(((Renderer)hit.collider.renderer))
+			if(hit.collider.renderer)
 				rendList.Add(hit.collider.renderer);
 			
 			if(rendList.Count == 0) {

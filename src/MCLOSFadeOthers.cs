@@ -54,7 +54,7 @@ public class MCLOSFadeOthers : MonoBehaviour
                 for (int j = fadeHitCollider.Count; j > 0; j--)
                 {
                     int i = j - 1;
-                    Collider currHitCollider = fadeHitCollider[i] as Collider;
+                    Collider currHitCollider = fadeHitCollider[i];
                     List<Renderer> currHitRenderer = new List<Renderer>();
 
                     //Fade an object with one renderer component (none left if the collider was destroyed)

@@ -137,19 +137,19 @@ public class MCScroll : MonoBehaviour {
 					rends = meshHiding.meshObject.GetComponentsInChildren(typeof(Renderer));
 					for (int i=0; i < rends.Length; i++)
 					{
-						( (Renderer)rends[i]).renderer.enabled = false;
+						rends[i].renderer.enabled = false;
 					}
 				} else 
-			 		((Renderer)meshHiding.meshObject.GetComponent(typeof(Renderer))).renderer.enabled = false;
+			 		meshHiding.meshObject.GetComponent(typeof(Renderer)).renderer.enabled = false;
 			} else {
 				if(meshHiding.hideAllChildMesh){
 					rends = meshHiding.meshObject.GetComponentsInChildren(typeof(Renderer));
 					for (int i=0; i < rends.Length; i++)
 						{
-							( (Renderer)rends[i]).renderer.enabled = true;
+							rends[i].renderer.enabled = true;
 						}
 				} else
-					((Renderer)meshHiding.meshObject.GetComponent(typeof(Renderer))).renderer.enabled = true;
+					meshHiding.meshObject.GetComponent(typeof(Renderer)).renderer.enabled = true;
 			}
 		}
 	}
