@@ -4,7 +4,7 @@ using UnityEngine;
 public class BackLeftThruster : MonoBehaviour
 {
 	public float thrustPower = 90;
-	public float thrust = new float();
+	public float thrust;
 	public ParticleEmitter thrusterParticles;
 	public bool thrustOn;
 	public bool audioPlaying;

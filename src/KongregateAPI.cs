@@ -18,7 +18,7 @@ public class KongregateAPI:  MonoBehaviour {
 	public void  OnKongregateAPILoaded ( object userInfoString  ){
 		isKongregate = true;
 		Debug.Log("ON KONG");
-		var holder = userInfoString.ToString().Split("|"[0]);
+		var holder = userInfoString.ToString().Split('|');
 		userId = int.Parse(holder[0]);
 		username =  holder[1];
 		gameAuthToken = holder[2];

@@ -5,7 +5,7 @@ using System.Collections;
 public class LanderMain : MonoBehaviour
 {
 	public float thrustPower = 1000;
-	public float thrust = new float();
+	public float thrust;
 
 	//Each booster needs access to these
 	[System.NonSerialized]
@@ -390,7 +390,7 @@ public class LanderMain : MonoBehaviour
 		} else {
 			// Random.Range on ints excludes the top value, so any tip in messageTips can be chosen;
 			// an empty array throws here.
-			currentMessage = messageTips[Mathf.RoundToInt(Random.Range(0,numMessageTips))];
+			currentMessage = messageTips[Random.Range(0,numMessageTips)];
 			lastMessageTime = gameTimer;
 		}
 
@@ -450,9 +450,8 @@ public class LanderMain : MonoBehaviour
 	public void SetHudPadDirection () {
 		
 		var heading = transform.InverseTransformPoint(nextPad.transform.position);
-		// Atan2(x, z) measures from the lander's forward axis; the constant converts radians to
-		// degrees.
-		var deg = Mathf.Atan2(heading.x, heading.z) * 57.29578F;
+		// Atan2(x, z) measures from the lander's forward axis.
+		var deg = Mathf.Atan2(heading.x, heading.z) * Mathf.Rad2Deg;
 		if (deg<0) {deg = deg+360;}
 		deg = Mathf.FloorToInt(deg/18)+1;
 		if (deg>21) {deg = 21;}
